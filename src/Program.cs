@@ -63,12 +63,15 @@ namespace screenshot
     {
       try
       {
-        Bitmap bitmap = new Bitmap(SystemInformation.VirtualScreen.Width, SystemInformation.VirtualScreen.Height, PixelFormat.Format32bppArgb);
-        // VirtualScreen's origin can be negative when a monitor sits left of or above the primary,
-        // so copying starts there and lands at the bitmap's 0,0.
-        Graphics.FromImage(bitmap).CopyFromScreen(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y, 0, 0, SystemInformation.VirtualScreen.Size, CopyPixelOperation.SourceCopy);
-        // The file is always written as JPEG, whatever extension path has.
-        bitmap.Save(path, ImageFormat.Jpeg);
+        using (Bitmap bitmap = new Bitmap(SystemInformation.VirtualScreen.Width, SystemInformation.VirtualScreen.Height, PixelFormat.Format32bppArgb))
+        using (Graphics graphics = Graphics.FromImage(bitmap))
+        {
+          // VirtualScreen's origin can be negative when a monitor sits left of or above the primary,
+          // so copying starts there and lands at the bitmap's 0,0.
+          graphics.CopyFromScreen(SystemInformation.VirtualScreen.X, SystemInformation.VirtualScreen.Y, 0, 0, SystemInformation.VirtualScreen.Size, CopyPixelOperation.SourceCopy);
+          // The file is always written as JPEG, whatever extension path has.
+          bitmap.Save(path, ImageFormat.Jpeg);
+        }
       }
       catch (Exception ex)
       {
@@ -78,9 +81,12 @@ namespace screenshot
 
     public static void screenshot_workarea(string path)
     {
-      Bitmap bitmap = new Bitmap(SystemInformation.WorkingArea.Width, SystemInformation.WorkingArea.Height, PixelFormat.Format32bppArgb);
-      Graphics.FromImage(bitmap).CopyFromScreen(SystemInformation.WorkingArea.X, SystemInformation.WorkingArea.Y, 0, 0, SystemInformation.WorkingArea.Size, CopyPixelOperation.SourceCopy);
-      bitmap.Save(path, ImageFormat.Jpeg);
+      using (Bitmap bitmap = new Bitmap(SystemInformation.WorkingArea.Width, SystemInformation.WorkingArea.Height, PixelFormat.Format32bppArgb))
+      using (Graphics graphics = Graphics.FromImage(bitmap))
+      {
+        graphics.CopyFromScreen(SystemInformation.WorkingArea.X, SystemInformation.WorkingArea.Y, 0, 0, SystemInformation.WorkingArea.Size, CopyPixelOperation.SourceCopy);
+        bitmap.Save(path, ImageFormat.Jpeg);
+      }
     }
   }
 }
