@@ -11,7 +11,7 @@ namespace screenshot
     [STAThread]
     private static void Main(string[] args)
     {
-      string str = string.Empty;
+      string lastPath = string.Empty;
       if (args.Length == 0)
       {
         MessageBox.Show("please give a path");
@@ -20,8 +20,8 @@ namespace screenshot
       {
         // Only the last argument is kept as the path.
         foreach (string path in args)
-          str = path;
-        Program.screenshot_full(str);
+          lastPath = path;
+        Program.screenshot_full(lastPath);
       }
     }
 
